@@ -50,17 +50,17 @@ public partial class _quarimex_tra_xlisenc : System.Web.UI.Page
 
     protected void lnkprep_Click(object sender, EventArgs e)
     {
-        lblemp.Text = "lnkprep_Click";
+        Response.Redirect("quarimex_tra_xlsfprep.aspx");
     }
 
     protected void lnkvali_Click(object sender, EventArgs e)
     {
-        lblemp.Text = "lnkvali_Click";
+        Response.Redirect("quarimex_tra_xvali.aspx");
     }
 
     protected void lnkactu_Click(object sender, EventArgs e)
     {
-        lblemp.Text = "lnkactu_Click";
+        Response.Redirect("quarimex_tra_xact.aspx");
     }
 
     /// <summary>

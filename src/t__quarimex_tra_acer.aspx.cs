@@ -16,6 +16,7 @@ public partial class t__quarimex_tra_acer: System.Web.UI.Page
     private string G_Columnas;
     private string[] G_Col = new string[10]; 
     public string LX_body="";
+    protected Label lblsistem;
     protected void Page_Load(object sender, EventArgs e){
     // The body is loaded only on the first request; on postbacks LX_body stays empty unless the
     // markup keeps it another way.

@@ -37,6 +37,14 @@ public partial class t__quarimex_tra_fenv_ir : System.Web.UI.Page
       private string LX_vecbot="";
 
       private string LX_segi; 
+      protected LinkButton lnkmenu;
+      protected LinkButton lnkregr;
+      protected LinkButton lnkacce;
+      protected LinkButton lnkelim;
+      protected Label lbltran;
+      protected Label lbloper;
+      protected Label lblemp;
+      protected ListBox lstseg;
 
 protected void Page_Load(object sender, EventArgs e)
     {

@@ -18,6 +18,7 @@ public partial class t__quarimex_tra_rep : System.Web.UI.Page
     private string[] G_Col = new string[10];
     private string G_err;
     private string LX_archi,LX_sql,LX_nusr,LX_nmod,LX_ntra,LX_ntop,LX_nope,LX_nfor;
+    protected PlaceHolder phofor;
 
 protected void Page_Load(object sender, EventArgs e)   {
 

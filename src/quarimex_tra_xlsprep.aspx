@@ -1,0 +1,9 @@
+<%@ Page Language="C#" CodeFile="quarimex_tra_xlsprep.aspx.cs" Inherits="t__quarimex_tra_xlsprep" %>
+<!DOCTYPE html>
+<html>
+<head><title>Quarimex</title></head>
+<body>
+<form id="form1" runat="server">
+</form>
+</body>
+</html>

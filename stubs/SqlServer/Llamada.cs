@@ -71,7 +71,6 @@ public static class Llamada
         {
             while (L_pos < L_texto.Length && char.IsWhiteSpace(L_texto[L_pos])) { L_pos++; }
             if (L_pos >= L_texto.Length) { break; }
-            if (L_texto[L_pos] == 'N' && L_pos + 1 < L_texto.Length && L_texto[L_pos + 1] == '\'') { L_pos++; }
             if (L_texto[L_pos] == '\'')
             {
                 StringBuilder L_cadena = new StringBuilder();

@@ -45,7 +45,6 @@ public static class Program
                         case 0x12: Tds.Envia(L_red, Tds.Prelogin()); break;
                         case 0x10: Tds.Envia(L_red, Tds.Login()); break;
                         case 0x01: case 0x03: Tds.Envia(L_red, Llamada.Responde(L_tipo, L_datos, e_pg)); break;
-                        case 0x06: Tds.Envia(L_red, Tds.Done(0x0020, 0)); break;
                         default: Tds.Envia(L_red, Tds.Error("Unsupported TDS message " + L_tipo)); break;
                     }
                 }

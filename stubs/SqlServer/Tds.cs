@@ -173,19 +173,16 @@ public static class Tds
         return L_pet;
     }
 
-    // A parameter's type info and value, as text (null for NULL).
+    // A parameter's type info and value, as text (null for NULL): nvarchar(4000) or int, what the pages send.
     static string LeeValor(BinaryReader e_r)
     {
         byte L_tipo = e_r.ReadByte();
         switch (L_tipo)
         {
-            case 0xE7: case 0xEF: case 0xA7: case 0xAF:
-                ushort L_max = e_r.ReadUInt16();
-                e_r.ReadBytes(5);
-                Encoding L_cod = L_tipo == 0xE7 || L_tipo == 0xEF ? Encoding.Unicode : Encoding.Latin1;
-                if (L_max == 0xFFFF) { return LeePlp(e_r, L_cod); }
+            case 0xE7:
+                e_r.ReadBytes(7); // max length, collation
                 ushort L_long = e_r.ReadUInt16();
-                return L_long == 0xFFFF ? null : L_cod.GetString(e_r.ReadBytes(L_long));
+                return L_long == 0xFFFF ? null : Encoding.Unicode.GetString(e_r.ReadBytes(L_long));
             case 0x26:
                 e_r.ReadByte();
                 switch (e_r.ReadByte())
@@ -199,13 +196,5 @@ public static class Tds
             default:
                 throw new InvalidDataException("Unsupported parameter type 0x" + L_tipo.ToString("X2"));
         }
-    }
-
-    static string LeePlp(BinaryReader e_r, Encoding e_cod)
-    {
-        if (e_r.ReadUInt64() == ulong.MaxValue) { return null; }
-        MemoryStream L_m = new MemoryStream();
-        for (int L_trozo = e_r.ReadInt32(); L_trozo > 0; L_trozo = e_r.ReadInt32()) { L_m.Write(e_r.ReadBytes(L_trozo)); }
-        return e_cod.GetString(L_m.ToArray());
     }
 }

@@ -11,6 +11,7 @@ public class Sitio
     public static readonly Uri Base = new Uri(Environment.GetEnvironmentVariable("QUARIMEX_URL") ?? "http://127.0.0.1:8080/");
     readonly HttpClient G_http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
     public string Html = "";
+    public string Tipo = "";
     public Uri Url = Base;
 
     public Sitio Get(string e_url) { return Envia(new HttpRequestMessage(HttpMethod.Get, new Uri(Url, e_url))); }
@@ -91,6 +92,7 @@ public class Sitio
     {
         HttpResponseMessage L_resp = G_http.Send(e_pet);
         Html = L_resp.Content.ReadAsStringAsync().Result;
+        Tipo = string.Format("{0}", L_resp.Content.Headers.ContentType);
         Url = L_resp.RequestMessage.RequestUri;
         Assert.True(L_resp.IsSuccessStatusCode, Url + ": " + (int)L_resp.StatusCode + " " + Regex.Match(Html, "exceptionMessage\">([^<]*)").Groups[1].Value);
         return this;

@@ -20,6 +20,7 @@ public class TrabajosTests
     public void Menu_muestra_el_arbol_y_abre_la_entrada_de_cada_tipo()
     {
         Sitio L_s = Sitio.Entra();
+        Assert.Equal("text/html; charset=utf-8", L_s.Tipo);
         Assert.Contains("Quarimex transacciones: elija una operacion del menu.", L_s.Html);
         Assert.Contains("id=\"form1\" style=\"background-color:#EEF2F7;\"", L_s.Html);
         Assert.Contains("&nbsp; &nbsp; Usuario</a>", L_s.Html);

@@ -1,5 +1,5 @@
-// Stand-in for SQL Server: the TDS packets, tokens and request formats that Mono's SqlClient uses
-// (shared/tds-notes.md). No TLS, transactions or other statements.
+// Stand-in for SQL Server: the TDS 7.4 packets, tokens and request formats that Mono's SqlClient uses
+// (each method below says what it reads or writes). No TLS, transactions or other statements.
 using System;
 using System.Collections.Generic;
 using System.IO;

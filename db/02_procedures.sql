@@ -83,13 +83,14 @@ CREATE FUNCTION "dt_e$$_$cat_sel_max"(text, text, text, text, text, text, text) 
 
 ------------------------------------------------ Batch steps
 
--- (nmod, ntra, batch, nusr, key): every row back to P, diagnosis cleared, values trimmed; progress '9'.
+-- (nmod, ntra, batch, nusr, key): every row not applied back to P, diagnosis cleared, values trimmed;
+-- an applied row (A) keeps its state and values. Progress '9'.
 CREATE FUNCTION "dt_t$_t$prep"(text, text, text, text, text) RETURNS text LANGUAGE sql AS $f$
   UPDATE usuario SET progreso = '9' WHERE nusr = $4;
   WITH r AS (
     UPDATE renglon SET estado = 'P', diag = '',
            xreg = coalesce((SELECT string_agg(trim(v), ',' ORDER BY n) FROM unnest(string_to_array(xreg, ',')) WITH ORDINALITY AS t (v, n)), '')
-    WHERE nmod = $1 AND ntra = $2 AND nope = lote_nope($3) AND archi = lote_archi($3) RETURNING 1)
+    WHERE nmod = $1 AND ntra = $2 AND nope = lote_nope($3) AND archi = lote_archi($3) AND estado <> 'A' RETURNING 1)
   SELECT format('Preparados %s registros de %s', count(*), lote_archi($3)) FROM r $f$;
 
 -- (nmod, ntra, batch, key): each P row becomes V when it has exactly the operation's number of
@@ -167,14 +168,17 @@ CREATE FUNCTION "dt_t$_t$lelirep"(text, text, text, text, text, text, text) RETU
   SELECT format('Formatos eliminados: %s', count(*)) FROM f $f$;
 
 -- (nusr, nmod, ntra, ntop, batch, nfor, key): deletes that format, its lines and the movements of the
--- records it reported.
+-- records it reported; those records go back to V, to be posted again by the next posting.
 CREATE FUNCTION "dt_t$_t$lelirep_bat"(text, text, text, text, text, text, text) RETURNS text LANGUAGE sql AS $f$
   WITH f AS (DELETE FROM formato WHERE nfor::text = $6 AND nmod = $2 AND ntra = $3 AND nope = lote_nope($5) AND archi = lote_archi($5) RETURNING nfor),
   m AS (
     DELETE FROM movimiento
     WHERE nmod = $2 AND ntra = $3 AND nope = lote_nope($5) AND archi = lote_archi($5)
       AND nren IN (SELECT l.nren FROM formato_lin l JOIN f ON f.nfor = l.nfor)
-    RETURNING 1)
+    RETURNING nren),
+  v AS (
+    UPDATE renglon SET estado = 'V'
+    WHERE nmod = $2 AND ntra = $3 AND nope = lote_nope($5) AND archi = lote_archi($5) AND nren IN (SELECT nren FROM m))
   SELECT format('Formatos eliminados: %s; movimientos eliminados: %s', (SELECT count(*) FROM f), (SELECT count(*) FROM m)) $f$;
 
 -- (nusr, nmod, ntra, batch, nfor): the lines of that format of the batch.

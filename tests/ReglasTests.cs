@@ -46,6 +46,21 @@ public class ReglasTests
         L_s.Get("quarimex_tra_fflienv_ir.aspx").Evento("lnkelim", "", ("lstseg", L_nfor));
         Assert.Equal("Formatos eliminados: 1; movimientos eliminados: 2", L_s.Texto("lblemp"));
         Assert.Equal(new[] { "3" }, Db.Filas("SELECT nren FROM movimiento WHERE archi = $1", L_archi));
+        // The rows whose movements went are valid again, and the next posting posts each once.
+        Assert.Equal(new[] { "1:V:E1,a,b", "2:V:E2,c,d", "3:A:E3,e,f" }, Db.Renglones(L_archi));
+        L_s.Get("quarimex_tra_xflifrm.aspx").Paso("lnkactu", L_archi);
+        Assert.Equal(new[] { "1", "2", "3" }, Db.Filas("SELECT nren FROM movimiento WHERE archi = $1 ORDER BY nren", L_archi));
+    }
+
+    [Fact]
+    public void Reenvio_de_un_archivo_publica_solo_su_registro_nuevo()
+    {
+        string L_archi = Db.Lote("101", "P", "N1,a,1", "N2,b,2");
+        Sitio L_s = Sitio.Operacion("· · · · Excel de ventas", "quarimex_tra_xlsfrm.aspx").Paso("lnkfenv", L_archi);
+        L_s.Get("quarimex_tra_xlsfrm.aspx").Paso("lnkmodi", L_archi, ("txtid", ""), ("txtxreg", "N3,c,3"));
+        Assert.Equal("Registro guardado. Preparados 1 registros de " + L_archi, L_s.Texto("lblmens"));
+        L_s.Paso("lnkfenv", L_archi);
+        Assert.Equal(new[] { "1", "2", "3" }, Db.Filas("SELECT nren FROM movimiento WHERE archi = $1 ORDER BY nren", L_archi));
     }
 
     [Fact]

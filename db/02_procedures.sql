@@ -120,6 +120,12 @@ CREATE FUNCTION "dt_t$_t$sta"(text, text, text, text) RETURNS TABLE (sta1 text, 
          (count(*) FILTER (WHERE estado IN ('V', 'A')))::text, count(*)::text
   FROM renglon WHERE nmod = $1 AND ntra = $2 AND nope = lote_nope($3) AND archi = lote_archi($3) $f$;
 
+-- (nmod, ntra, batch, key): the batch's records in number order: number, values, state, diagnosis.
+CREATE FUNCTION "dt_t$_t$ren"(text, text, text, text)
+  RETURNS TABLE (renglon text, registro text, estado text, diagnostico text) LANGUAGE sql AS $f$
+  SELECT nren::text, xreg, estado, diag FROM renglon
+  WHERE nmod = $1 AND ntra = $2 AND nope = lote_nope($3) AND archi = lote_archi($3) ORDER BY nren $f$;
+
 -- (nusr, nmod, ntra, ntop, batch, key): before posting, progress '1'.
 CREATE FUNCTION "dt_t$_t$lproc_ant"(text, text, text, text, text, text) RETURNS text LANGUAGE sql AS $f$
   UPDATE usuario SET progreso = '1' WHERE nusr = $1;

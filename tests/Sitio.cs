@@ -83,6 +83,15 @@ public class Sitio
         return Entra().Menu("men_journal0", e_menu).Get(e_form);
     }
 
+    /// <summary>The data rows of a table, their cells joined by "|".</summary>
+    public List<string> Tabla(string e_id)
+    {
+        string L_tabla = Regex.Match(Html, "<table[^>]*id=\"" + e_id + "\".*?</table>", RegexOptions.Singleline).Value;
+        return Regex.Matches(L_tabla, "<tr>(.*?)</tr>", RegexOptions.Singleline)
+            .Select(L_m => Regex.Matches(L_m.Groups[1].Value, "<td>(.*?)</td>").Select(L_c => WebUtility.HtmlDecode(L_c.Groups[1].Value).Trim()))
+            .Where(L_c => L_c.Any()).Select(L_c => string.Join("|", L_c)).ToList();
+    }
+
     public Sitio Paso(string e_link, string e_archi, params (string, string)[] e_campos)
     {
         return Evento(e_link, "", e_campos.Append(("txtarchi", e_archi)).ToArray());

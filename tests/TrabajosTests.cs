@@ -118,12 +118,15 @@ public class TrabajosTests
         Assert.Equal("Preparados 3 registros de " + L_archi, L_s.Texto("lblmens"));
         Assert.Equal("1:P:A1,Uno,3", Db.Renglones(L_archi)[0]);
 
+        L_s.Paso("lnkvali", L_archi);
+        Assert.Equal(new[] { "1|A1,Uno,3|V|", "2|A2,Dos,2|V|", "3|A3,,5|E|el campo 2 esta vacio" }, L_s.Tabla("grdren"));
         L_s.Paso("lnkfenv", L_archi);
         Assert.EndsWith("/quarimex_tra_xlsfrm.aspx", L_s.Url.AbsolutePath);
         Assert.Equal("Necesitas Corregir ,Revisa el Diagnostico?", L_s.Texto("lblmens"));
         Assert.Equal(0, Db.Movimientos(L_archi));
 
-        L_s.Paso("lnkmodi", L_archi, ("txtid", "3"), ("txtxreg", "A3,Tres,5"));
+        string L_malo = L_s.Tabla("grdren").Single(L_r => L_r.Contains("|E|")).Split('|')[0];
+        L_s.Paso("lnkmodi", L_archi, ("txtid", L_malo), ("txtxreg", "A3,Tres,5"));
         Assert.Equal("Registro guardado. Preparados 3 registros de " + L_archi, L_s.Texto("lblmens"));
         Assert.Equal("3:P:A3,Tres,5", Db.Renglones(L_archi)[2]);
 

@@ -197,7 +197,8 @@ public class TrabajosTests
         Assert.Equal(2, Db.Movimientos(L_archi));
 
         // A report format of this file, then the list form's formats page.
-        L_s.Get("Sa_Adoc1_ds_xfliactrep.aspx").Get("quarimex_tra_xlisfrm.aspx").Paso("lnkform", L_archi);
+        Assert.EndsWith("/Sa_Adoc1_ds_xfliactrep.aspx", L_s.Get("quarimex_tra_xlisfrm.aspx").Paso("lnkarep", L_archi).Url.AbsolutePath);
+        L_s.Get("quarimex_tra_xlisfrm.aspx").Paso("lnkform", L_archi);
         string L_nfor = Assert.Single(L_s.Opciones("lstseg"));
         L_s.Evento("lnkacce", "", ("lstseg", L_nfor));
         Assert.Contains("window.open('quarimex_tra_rep_ir.aspx?t_nfor=" + L_nfor + "'", L_s.Html);

@@ -27,7 +27,7 @@ public class quarimex_tra_frm : System.Web.UI.Page
                 ((ITextControl)L_ctl).Text = L_valor;
             }
             GridView L_grd = L_ctl as GridView;
-            if (L_grd != null) { L_grd.DataSource = A0_Exec("quarimex$2013..dt_t$_t$ren @p0,@p1,@p2,@p3"); L_grd.DataBind(); }
+            if (L_grd != null && !IsPostBack) { L_grd.DataSource = A0_Exec("quarimex$2013..dt_t$_t$ren @p0,@p1,@p2,@p3"); L_grd.DataBind(); }
         }
     }
 

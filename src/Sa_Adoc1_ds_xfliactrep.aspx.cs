@@ -93,18 +93,18 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
         LX_archi = String.Format("{0}", Session["SG_archi"]);
         if (!IsPostBack)
         {
-            W3_SQLString("quarimex$2013..dt_t$_t$lproc_ant " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + LX_nope + "|" + LX_archi + "'," + G_Clave);
+            W3_SQLString("quarimex$2013..dt_t$_t$lproc_ant @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi);
             Session["SG_mens"] = G_String;
-            W3_SQLString("quarimex$2013..dt_t$_t$lactrep " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + LX_nope + "|" + LX_archi + "'," + G_Clave);
-            X0_Formatos("quarimex$2013..dt_t$_t$lrepctl " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + LX_nope + "|" + LX_archi + "'," + G_Clave);
-            W3_SQLString("quarimex$2013..dt_t$_t$lact " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + LX_nope + "|" + LX_archi + "','" + LX_segi + "'," + G_Clave);
+            W3_SQLString("quarimex$2013..dt_t$_t$lactrep @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi);
+            X0_Formatos("quarimex$2013..dt_t$_t$lrepctl @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi);
+            W3_SQLString("quarimex$2013..dt_t$_t$lact @p0,@p1,@p2,@p3,@p4,@p5," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi, LX_segi);
             Session["SG_mens"] = G_String;
 
-            W3_SQLString("quarimex$2013..dt_t$_t$lproc_des " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + LX_nope + "|" + LX_archi + "'," + G_Clave);
+            W3_SQLString("quarimex$2013..dt_t$_t$lproc_des @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi);
             Session["SG_mens"] = G_String;
             lblemp.Text = "";
 
-            W3_SQLString("quarimex$2013..dt_t$_t$f$body001 '" + LX_nope + "'," + G_Clave);
+            W3_SQLString("quarimex$2013..dt_t$_t$f$body001 @p0," + G_Clave, LX_nope);
             ViewState["SG_tbody"] = G_String;
             LX_body = G_String;
         }
@@ -115,14 +115,15 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
         this.DataBind();
     }
 
-    protected void W3_SQLString(string instruccionSQL)
+    protected void W3_SQLString(string instruccionSQL, params String[] valores)
     {
 
         SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
         try
         {
+            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_Columnas = String.Format("{0}ç", SQLEjecutaQ[0]);
@@ -133,6 +134,8 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
         catch (SqlException ex)
         {
             G_err = String.Format("{0}", ex);
+            // The error becomes the text, so the message or label shows it.
+            G_String = ex.Message;
         }
         finally
         {
@@ -178,25 +181,26 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "MiScript", MiScript, true);
             return;
         }
-        W3_SQLString("quarimex$2013..dt_t$_t$lelirep " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + LX_nope + "|" + LX_archi + "','" + lstseg.SelectedValue.Replace("'", "''") + "'," + G_Clave);
+        W3_SQLString("quarimex$2013..dt_t$_t$lelirep @p0,@p1,@p2,@p3,@p4,@p5," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi, lstseg.SelectedValue);
         lblemp.Text = G_String;
-        X0_Formatos("quarimex$2013..dt_t$_t$lrepctl " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + LX_nope + "|" + LX_archi + "'," + G_Clave);
+        X0_Formatos("quarimex$2013..dt_t$_t$lrepctl @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi);
     }
 
     protected void lstseg_SelectedIndexChanged(object sender, EventArgs e)
     {
     }
 
-    protected void X0_Formatos(string instruccionSQL)
+    protected void X0_Formatos(string instruccionSQL, params String[] valores)
     {
         lstseg.Items.Clear();
 
         SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
         
-        SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
         try
         {
+            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 ListItem LST_a = new ListItem();

@@ -77,9 +77,9 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
         // comes back from ViewState, so the procedure is not called again.
         if (!IsPostBack)
         {
-            X0_Formatos("quarimex$2013..dt_t$_t$lrepctl " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + Z9_Comilla(LX_nope) + "|" + Z9_Comilla(LX_archi) + "'," + G_Clave);
+            X0_Formatos("quarimex$2013..dt_t$_t$lrepctl @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi);
             lblemp.Text = "";
-            W3_SQLString("quarimex$2013..dt_t$_t$f$body001 '" + Z9_Comilla(LX_nope) + "'," + G_Clave);
+            W3_SQLString("quarimex$2013..dt_t$_t$f$body001 @p0," + G_Clave, LX_nope);
             // The body is kept in ViewState so that postbacks can rebind LX_body without another
             // query.
             ViewState["SG_tbody"] = G_String; LX_body = G_String;
@@ -95,15 +95,16 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
     /// <summary>
     /// Returns the first column through G_String. Appending "ç" before splitting makes G_Col[0]
     /// equal the full value unless the value itself contains "ç". A SqlException is captured as
-    /// text in G_err, so G_String keeps its previous value.
+    /// text in G_err, and its message becomes G_String, so the label shows it.
     /// </summary>
-    protected void W3_SQLString(string instruccionSQL)
+    protected void W3_SQLString(string instruccionSQL, params String[] valores)
     {   ////Query de 1 columna del 1 registro que encuentre
         SqlCommand cmd = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { cmd.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader reader_Group1 = cmd.ExecuteReader();
         try
         {
+            SqlDataReader reader_Group1 = cmd.ExecuteReader();
             while (reader_Group1.Read())
             {
                 G_Columnas = string.Format("{0}ç", reader_Group1[0]);
@@ -114,6 +115,7 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
         catch (SqlException exce_sql)
         {
             G_err = string.Format("{0}", exce_sql);
+            G_String = exce_sql.Message;
         }
         finally
         {
@@ -159,10 +161,10 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
         }
         // The selected format is sent to the delete procedure, and its returned message is shown
         // in lblemp.
-        W3_SQLString("quarimex$2013..dt_t$_t$lelirep_bat " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + Z9_Comilla(LX_nope) + "|" + Z9_Comilla(LX_archi) + "','" + Z9_Comilla(lstseg.SelectedValue) + "'," + G_Clave);
+        W3_SQLString("quarimex$2013..dt_t$_t$lelirep_bat @p0,@p1,@p2,@p3,@p4,@p5," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi, lstseg.SelectedValue);
         lblemp.Text = G_String;
         // The list is reloaded after the delete so that the removed format disappears from it.
-        X0_Formatos("quarimex$2013..dt_t$_t$lrepctl " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + Z9_Comilla(LX_nope) + "|" + Z9_Comilla(LX_archi) + "'," + G_Clave);
+        X0_Formatos("quarimex$2013..dt_t$_t$lrepctl @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi);
 
     }
     protected void lstseg_SelectedIndexChanged(object sender, EventArgs e)
@@ -174,14 +176,15 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
     /// value, which lnkacce and lnkelim send on. A "ç" inside a column would shift the later
     /// fields.
     /// </summary>
-    protected void X0_Formatos(string instruccionSQL)
+    protected void X0_Formatos(string instruccionSQL, params String[] valores)
     {   ////Query de columnas de cada registro que encuentre
         lstseg.Items.Clear();
         SqlCommand cmd = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { cmd.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader reader_Group1 = cmd.ExecuteReader();
         try
         {
+            SqlDataReader reader_Group1 = cmd.ExecuteReader();
             while (reader_Group1.Read())
             {
                 ListItem item = new ListItem();
@@ -198,9 +201,5 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
         {
             G_ConectaBD.Close();
         }
-    }
-    private string Z9_Comilla(string valor)
-    {
-        return valor == null ? "" : valor.Replace("'", "''");
     }
 }

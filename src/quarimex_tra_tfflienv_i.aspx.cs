@@ -54,13 +54,14 @@ public partial class _quarimex_tra_tfflienv_i : System.Web.UI.Page
         LX_xreg = LX_xreg + "::";
         LX_xreg = LX_xreg.Replace(",::", "");
 
-        A0_Exec("quarimex$2013..dt_t$_t$f$body001 '" + LX_nope + "'," + G_Clave);
+        A0_Exec("quarimex$2013..dt_t$_t$f$body001 @p0," + G_Clave, LX_nope);
         LX_body = G_String;
-        A0_Exec("quarimex$2013..dt_a$$_$$sss_p " + LX_nusr + "," + G_Clave);
+        G_String = "";
+        A0_Exec("quarimex$2013..dt_a$$_$$sss_p @p0," + G_Clave, LX_nusr);
         LX_sta9 = G_String;
         if (LX_sta9.Equals("9"))
         {
-            K0_Exec("quarimex$2013..dt_t$_t$sta " + LX_nmod + "," + LX_ntra + ",'" + LX_nope + "|" + LX_archi + "'," + G_Clave);
+            K0_Exec("quarimex$2013..dt_t$_t$sta @p0,@p1,@p2," + G_Clave, LX_nmod, LX_ntra, LX_nope + "|" + LX_archi);
             if (LX_sta2.Equals(LX_sta3))
             {
                 Response.Redirect("quarimex_tra_fflienv_ir.aspx");
@@ -74,13 +75,14 @@ public partial class _quarimex_tra_tfflienv_i : System.Web.UI.Page
         this.DataBind();
     }
 
-    protected void A0_Exec(string instruccionSQL)
+    protected void A0_Exec(string instruccionSQL, params String[] valores)
     {
         SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
         try
         {
+            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_String = String.Format("{0}", SQLEjecutaQ[0]);
@@ -93,13 +95,14 @@ public partial class _quarimex_tra_tfflienv_i : System.Web.UI.Page
     }
 
 
-    protected void K0_Exec(string instruccionSQL)
+    protected void K0_Exec(string instruccionSQL, params String[] valores)
     {
         SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
         try
         {
+            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_Columnas = String.Format("{0}ç{1}ç{2}", SQLEjecutaQ[0], SQLEjecutaQ[1], SQLEjecutaQ[2]);

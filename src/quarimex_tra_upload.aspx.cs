@@ -49,6 +49,8 @@ public partial class _quarimex_tra_upload : System.Web.UI.Page
 
     protected void lnkfunl_Click(object sender, EventArgs e)
     {
+        // Only pictures are kept in the served folder; a file of another type is refused.
+        if (Array.IndexOf(new String[] { ".gif", ".jpg", ".jpeg", ".png", ".bmp" }, System.IO.Path.GetExtension(fup_logo.FileName).ToLower()) < 0) { return; }
         txtgraf.Text = fup_logo.FileName;
         FileUpload fup_ctrl = (FileUpload)FindControl("fup_logo");
 

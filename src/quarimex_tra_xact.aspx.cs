@@ -29,7 +29,7 @@ public partial class t__quarimex_tra_xact : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         // An empty or missing session value defaults to "N". It is passed to the update step as a
-        // quoted flag.
+        // parameter, as every value is.
         LX_segi = string.Format("{0}", Session["SG_segi"]); if (LX_segi.Length.Equals(0)) { LX_segi = "N"; };
         LX_nusr = string.Format("{0}", Session["SG_nusr"]);
         LX_nmod = string.Format("{0}", Session["SG_nmod"]);
@@ -48,22 +48,23 @@ public partial class t__quarimex_tra_xact : System.Web.UI.Page
         // Pre-process, update and post-process must run in this order, each finishing before the
         // next starts. Each overwrites SG_mens, so only the post-process message reaches the list
         // page. An exception in any step stops the later steps and the redirect.
-        A0_Exec("quarimex$2013..dt_t$_t$lproc_ant " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + Z9_Comilla(LX_nope) + "|" + Z9_Comilla(LX_archi) + "'," + G_Clave); Session["SG_mens"] = G_String;
-        A0_Exec("quarimex$2013..dt_t$_t$lact " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + Z9_Comilla(LX_nope) + "|" + Z9_Comilla(LX_archi) + "','" + Z9_Comilla(LX_segi) + "'," + G_Clave); Session["SG_mens"] = G_String;
-        A0_Exec("quarimex$2013..dt_t$_t$lproc_des " + LX_nusr + "," + LX_nmod + "," + LX_ntra + "," + LX_ntop + ",'" + Z9_Comilla(LX_nope) + "|" + Z9_Comilla(LX_archi) + "'," + G_Clave); Session["SG_mens"] = G_String;
+        A0_Exec("quarimex$2013..dt_t$_t$lproc_ant @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi); Session["SG_mens"] = G_String;
+        A0_Exec("quarimex$2013..dt_t$_t$lact @p0,@p1,@p2,@p3,@p4,@p5," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi, LX_segi); Session["SG_mens"] = G_String;
+        A0_Exec("quarimex$2013..dt_t$_t$lproc_des @p0,@p1,@p2,@p3,@p4," + G_Clave, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi); Session["SG_mens"] = G_String;
         Response.Redirect("quarimex_tra_xlisfrm.aspx");
     }
     /// <summary>
     /// Keeps only the first column of the last row read. If a step returns no rows, G_String keeps
     /// the previous step's message.
     /// </summary>
-    protected void A0_Exec(string instruccionSQL)
+    protected void A0_Exec(string instruccionSQL, params String[] valores)
     {   ////Para actualizar
         SqlCommand cmd = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { cmd.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader reader_Group1 = cmd.ExecuteReader();
         try
         {
+            SqlDataReader reader_Group1 = cmd.ExecuteReader();
             while (reader_Group1.Read())
             {
                 G_String = string.Format("{0}", reader_Group1[0]);
@@ -81,9 +82,9 @@ public partial class t__quarimex_tra_xact : System.Web.UI.Page
     {
         SqlCommand cmd = new SqlCommand(instruccionSQL, G_ConectaBD);
         G_ConectaBD.Open();
-        SqlDataReader reader_Group1 = cmd.ExecuteReader();
         try
         {
+            SqlDataReader reader_Group1 = cmd.ExecuteReader();
             while (reader_Group1.Read())
             {
                 G_Columnas = string.Format("{0}ç{1}ç{2}", reader_Group1[0], reader_Group1[1], reader_Group1[2]);
@@ -97,9 +98,5 @@ public partial class t__quarimex_tra_xact : System.Web.UI.Page
         {
             G_ConectaBD.Close();
         }
-    }
-    private string Z9_Comilla(string valor)
-    {
-        return valor == null ? "" : valor.Replace("'", "''");
     }
 }

@@ -32,10 +32,10 @@ public class quarimex_tra_txfliact_i : System.Web.UI.Page
         A0_Exec("quarimex$2013..dt_t$_t$f$body001 @p0,@p1", LX_nope, G_Clave); LX_body = G_String;
         // A status of "9" sends the user to another form before the page is bound; any other
         // value, or no row at all, lets the page render.
-        A0_Exec("quarimex$2013..dt_a$$_$$sss_p @p0,@p1", LX_nusr, G_Clave); LX_sta9 = G_String; if (LX_sta9.Equals("9")) { Response.Redirect("quarimex_tra_txflifrm.aspx"); }
+        G_String = ""; A0_Exec("quarimex$2013..dt_a$$_$$sss_p @p0,@p1", LX_nusr, G_Clave); LX_sta9 = G_String; if (LX_sta9.Equals("9")) { Response.Redirect("quarimex_tra_txflifrm.aspx"); }
         this.DataBind();
 }
-protected void A0_Exec(String instruccionSQL, params String[] valores) { SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); SqlDataReader myDataReader = myCommand.ExecuteReader(); try { while (myDataReader.Read()) { G_String = string.Format("{0}", myDataReader[0]); } } finally { G_ConectaBD.Close(); } }
+protected void A0_Exec(String instruccionSQL, params String[] valores) { SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); try { SqlDataReader myDataReader = myCommand.ExecuteReader(); while (myDataReader.Read()) { G_String = string.Format("{0}", myDataReader[0]); } } finally { G_ConectaBD.Close(); } }
 protected void X9_Parametros(SqlCommand myCommand, String[] valores) { for (Int32 i = 0; i < valores.Length; i++) { myCommand.Parameters.AddWithValue("@p" + i, valores[i] ?? ""); } }
 public String LX_body = ""; String G_String, G_Columnas, LX_archi, LX_sql, LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope, LX_sta1, LX_sta2, LX_sta3, LX_xreg, LX_id, LX_sta9 = "";
 }

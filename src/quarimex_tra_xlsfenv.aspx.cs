@@ -105,7 +105,7 @@ public class quarimex_tra_xlsfenv : System.Web.UI.Page
             else { Session["SG_mens"] = "Necesitas Corregir ,Revisa el Diagnostico?"; Response.Redirect("quarimex_tra_xlsfrm.aspx"); }
             // The body is fetched once and kept in ViewState, so postbacks reuse it without a
             // database call.
-            lblemp.Text = ""; W3_SQLString("quarimex$2013..dt_t$_t$f$body001 @p0,@p1", LX_nope, G_Clave); this.ViewState["SG_tbody"] = G_String; LX_body = G_String;
+            W3_SQLString("quarimex$2013..dt_t$_t$f$body001 @p0,@p1", LX_nope, G_Clave); this.ViewState["SG_tbody"] = G_String; LX_body = G_String;
         }
         else { LX_body = string.Format("{0}", this.ViewState["SG_tbody"]); }
         // Binds the page so data-binding expressions pick up the body and the other public fields.
@@ -115,11 +115,10 @@ public class quarimex_tra_xlsfenv : System.Web.UI.Page
     {
         SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores);
         G_ConectaBD.Open();
-        SqlDataReader myDataReader = myCommand.ExecuteReader();
         // Only the first column is read, and of it only the text before the first "ç"; with
-        // several rows the last row wins.
-        try { while (myDataReader.Read()) { G_Columnas = string.Format("{0}ç", myDataReader[0]); G_Col = G_Columnas.Split('ç'); G_String = G_Col[0]; } }
-        catch (SqlException e) { G_err = string.Format("{0}", e); }
+        // several rows the last row wins. An error becomes the text, so the label shows it.
+        try { SqlDataReader myDataReader = myCommand.ExecuteReader(); while (myDataReader.Read()) { G_Columnas = string.Format("{0}ç", myDataReader[0]); G_Col = G_Columnas.Split('ç'); G_String = G_Col[0]; } }
+        catch (SqlException e) { G_err = string.Format("{0}", e); G_String = e.Message; }
         finally { G_ConectaBD.Close(); }
     }
     protected void ddlcons_SelectedIndexChanged(object sender, EventArgs e) { }
@@ -146,21 +145,21 @@ public class quarimex_tra_xlsfenv : System.Web.UI.Page
     protected void X0_Formatos(String instruccionSQL, params String[] valores)
     {
         // The list is cleared before reading so a reload never duplicates entries.
-        lstseg.Items.Clear(); SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); SqlDataReader myDataReader = myCommand.ExecuteReader();
+        lstseg.Items.Clear(); SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open();
         // The first column is the item value; the display joins four columns with "·" separators.
-        try { while (myDataReader.Read()) { ListItem Lsts = new ListItem(); G_Columnas = string.Format("{0}ç{1}ç{2}ç{3}", myDataReader[0], myDataReader[1], myDataReader[2], myDataReader[3]); G_Col = G_Columnas.Split('ç'); Lsts.Value = G_Col[0]; Lsts.Text = G_Col[0] + " · " + G_Col[1] + " · " + G_Col[2] + " · · " + G_Col[3]; lstseg.Items.Add(Lsts); } }
+        try { SqlDataReader myDataReader = myCommand.ExecuteReader(); while (myDataReader.Read()) { ListItem Lsts = new ListItem(); G_Columnas = string.Format("{0}ç{1}ç{2}ç{3}", myDataReader[0], myDataReader[1], myDataReader[2], myDataReader[3]); G_Col = G_Columnas.Split('ç'); Lsts.Value = G_Col[0]; Lsts.Text = G_Col[0] + " · " + G_Col[1] + " · " + G_Col[2] + " · · " + G_Col[3]; lstseg.Items.Add(Lsts); } }
         finally { G_ConectaBD.Close(); }
     }
     /// <summary>
     /// Runs a procedure and keeps the first column of the last row; if no row is returned the
     /// previous value of G_String stays.
     /// </summary>
-    protected void A0_Exec(String instruccionSQL, params String[] valores) { SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); SqlDataReader myDataReader = myCommand.ExecuteReader(); try { while (myDataReader.Read()) { G_String = string.Format("{0}", myDataReader[0]); } } finally { G_ConectaBD.Close(); } }
+    protected void A0_Exec(String instruccionSQL, params String[] valores) { SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); try { SqlDataReader myDataReader = myCommand.ExecuteReader(); while (myDataReader.Read()) { G_String = string.Format("{0}", myDataReader[0]); } } finally { G_ConectaBD.Close(); } }
     protected void K0_Exec(String instruccionSQL, params String[] valores)
     {
-        SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); SqlDataReader myDataReader = myCommand.ExecuteReader();
+        SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open();
         // Reads the three status values; the last row returned wins.
-        try { while (myDataReader.Read()) { G_Columnas = string.Format("{0}ç{1}ç{2}", myDataReader[0], myDataReader[1], myDataReader[2]); G_Col = G_Columnas.Split('ç'); LX_sta1 = G_Col[0]; LX_sta2 = G_Col[1]; LX_sta3 = G_Col[2]; } }
+        try { SqlDataReader myDataReader = myCommand.ExecuteReader(); while (myDataReader.Read()) { G_Columnas = string.Format("{0}ç{1}ç{2}", myDataReader[0], myDataReader[1], myDataReader[2]); G_Col = G_Columnas.Split('ç'); LX_sta1 = G_Col[0]; LX_sta2 = G_Col[1]; LX_sta3 = G_Col[2]; } }
         finally { G_ConectaBD.Close(); }
     }
     protected void X9_Parametros(SqlCommand myCommand, String[] valores) { for (Int32 i = 0; i < valores.Length; i++) { myCommand.Parameters.AddWithValue("@p" + i, valores[i] ?? ""); } }

@@ -45,10 +45,9 @@ public partial class t__quarimex_tra_xlsprep : System.Web.UI.Page
         LX_xreg = LX_xreg + "::";
         LX_xreg = LX_xreg.Replace(",::", "");
 
-        // The operation and file name travel as one quoted argument joined by "|", each with
-        // single quotes doubled. The procedure's last returned value is stored as the message for
-        // the next page.
-        A0_Exec("quarimex$2013..dt_t$_t$prep " + LX_nmod + "," + LX_ntra + ",'" + Z9_Comilla(LX_nope) + "|" + Z9_Comilla(LX_archi) + "'," + LX_nusr + "," + G_Clave); Session["SG_mens"] = G_String;
+        // The operation and file name travel as one parameter joined by "|". The procedure's last
+        // returned value is stored as the message for the next page.
+        A0_Exec("quarimex$2013..dt_t$_t$prep @p0,@p1,@p2,@p3," + G_Clave, LX_nmod, LX_ntra, LX_nope + "|" + LX_archi, LX_nusr); Session["SG_mens"] = G_String;
         // Response.Redirect ends the request, so nothing after this line in the page lifecycle
         // runs.
         Response.Redirect("quarimex_tra_xlsfrm.aspx");
@@ -57,13 +56,14 @@ public partial class t__quarimex_tra_xlsprep : System.Web.UI.Page
     /// Keeps only the first column of the last row read. If no rows come back, G_String keeps its
     /// earlier value, which is null on a fresh page.
     /// </summary>
-    protected void A0_Exec(string instruccionSQL)
+    protected void A0_Exec(string instruccionSQL, params String[] valores)
     {
         SqlCommand cmd = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { cmd.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader reader_Group1 = cmd.ExecuteReader();
         try
         {
+            SqlDataReader reader_Group1 = cmd.ExecuteReader();
             while (reader_Group1.Read())
             {
                 G_String = string.Format("{0}", reader_Group1[0]);
@@ -73,13 +73,5 @@ public partial class t__quarimex_tra_xlsprep : System.Web.UI.Page
         {
             G_ConectaBD.Close();
         }
-    }
-    /// <summary>
-    /// Doubles single quotes so a value can sit inside a quoted SQL literal. Null becomes an empty
-    /// string.
-    /// </summary>
-    private string Z9_Comilla(string valor)
-    {
-        return valor == null ? "" : valor.Replace("'", "''");
     }
 }

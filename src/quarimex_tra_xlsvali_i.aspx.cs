@@ -40,11 +40,12 @@ public partial class _quarimex_tra_xlsvali_i : System.Web.UI.Page
         // because the "::" marker stays when no comma precedes it.
         LX_xreg=LX_xreg+"::"; LX_xreg=LX_xreg.Replace(",::",""); 
  
-        // G_String keeps the last row's first column; if a call returns no rows, the previous
-        // value stays.
+        // G_String keeps the last row's first column; it is emptied before the status call, so
+        // a status call that returns no rows leaves an empty status.
         A0_Exec("quarimex$2013..dt_t$_t$f$body001 @p0,"+G_Clave, LX_nope);     
         LX_body=G_String;   
         
+        G_String = "";
         A0_Exec("quarimex$2013..dt_a$$_$$sss_p @p0,"+G_Clave, LX_nusr);         
         LX_sta9=G_String;        
         
@@ -67,8 +68,8 @@ public partial class _quarimex_tra_xlsvali_i : System.Web.UI.Page
         SqlCommand M_leecmd = new SqlCommand(instruccionSQL, G_ConectaBD);
         for (Int32 i = 0; i < valores.Length; i++) { M_leecmd.Parameters.AddWithValue("@p" + i, valores[i] ?? DBNull.Value); }
         G_ConectaBD.Open();
-        SqlDataReader sdrdatos = M_leecmd.ExecuteReader();
-        try {while (sdrdatos.Read()) { 
+        try {SqlDataReader sdrdatos = M_leecmd.ExecuteReader();
+            while (sdrdatos.Read()) { 
             G_String = String.Format("{0}", sdrdatos[0]); }} 
         finally{ G_ConectaBD.Close(); }
     } 

@@ -56,9 +56,10 @@ public partial class _quarimex_tra_xxlsins_i : System.Web.UI.Page
         LX_xreg = LX_xreg.Replace(",::", "");
 
 
-        A0_Exec("quarimex$2013..dt_t$_t$f$body001 '" + LX_nope + "'," + G_Clave);
+        A0_Exec("quarimex$2013..dt_t$_t$f$body001 @p0," + G_Clave, LX_nope);
         LX_body = G_String;
-        A0_Exec("quarimex$2013..dt_a$$_$$sss_p " + LX_nusr + "," + G_Clave);
+        G_String = "";
+        A0_Exec("quarimex$2013..dt_a$$_$$sss_p @p0," + G_Clave, LX_nusr);
         LX_sta9 = G_String;
         if (LX_sta9.Equals("9"))
         {
@@ -68,14 +69,15 @@ public partial class _quarimex_tra_xxlsins_i : System.Web.UI.Page
         this.DataBind();
     }
 
-    protected void A0_Exec(string instruccionSQL)
+    protected void A0_Exec(string instruccionSQL, params String[] valores)
     {
 
         SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
-        SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
         try
         {
+            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_String = String.Format("{0}", SQLEjecutaQ[0]);

@@ -42,9 +42,9 @@ public partial class t__quarimex_tra_xins_i: System.Web.UI.Page
       A0_Exec("quarimex$2013..dt_t$_t$f$body001 @nope,"+G_Clave, new SqlParameter("@nope", LX_nope));   
       LX_body = G_String;
       
+	// Emptied first: if the procedure returns no rows, the status is empty and the page waits.
+	G_String = "";
 	A0_Exec("quarimex$2013..dt_a$$_$$sss_p @nusr,"+G_Clave, new SqlParameter("@nusr", LX_nusr));   
-	// If the procedure returns no rows, G_String still holds the body text and the redirect test
-	// fails.
 	LX_sta9 = G_String;
       
 	if(LX_sta9.Equals("9")){
@@ -60,11 +60,9 @@ public partial class t__quarimex_tra_xins_i: System.Web.UI.Page
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         sqlCommand1.Parameters.AddRange(parametros);
         G_ConectaBD.Open();
-        // ExecuteReader runs before the try, so an error here leaves the connection open until the
-        // page object is dropped.
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
             while (myReader1.Read())
             {
                 G_String = string.Format("{0}", myReader1[0]);

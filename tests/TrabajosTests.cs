@@ -104,8 +104,13 @@ public class TrabajosTests
             Assert.Contains("src=\"../Graficos/" + L_nombre + "\"", L_s.Html);
             Assert.Contains("window.opener.form1[\"txtlogo\"].value=X_GRAF;", L_s.Html);
             Assert.Equal("GIF", new Sitio().Get("Graficos/" + L_nombre).Html);
+
+            // A file that is not a picture is not kept, and the picture chosen before stays.
+            L_s.Evento("lnkfunl", "", ("fup_logo", "notas.txt"));
+            Assert.False(File.Exists(Path.Combine(Raiz(), "Graficos", "notas.txt")));
+            Assert.Equal(L_nombre, L_s.Valor("txtgraf"));
         }
-        finally { File.Delete(Path.Combine(Raiz(), "Graficos", L_nombre)); }
+        finally { File.Delete(Path.Combine(Raiz(), "Graficos", L_nombre)); File.Delete(Path.Combine(Raiz(), "Graficos", "notas.txt")); }
     }
 
     [Fact]
@@ -133,6 +138,7 @@ public class TrabajosTests
         L_s.Paso("lnkfenv", L_archi);
         Assert.EndsWith("/quarimex_tra_xlsfenv.aspx", L_s.Url.AbsolutePath);
         Assert.Contains("<p>Excel de ventas: clave, descripcion, cantidad.</p>", L_s.Html);
+        Assert.Equal("Actualizacion terminada: 3 aplicados de 3", L_s.Texto("lblemp"));
         Assert.All(Db.Renglones(L_archi), L_r => Assert.Contains(":A:", L_r));
         Assert.Equal(3, Db.Movimientos(L_archi));
         string L_nfor = Assert.Single(L_s.Opciones("lstseg"));
@@ -255,6 +261,10 @@ public class TrabajosTests
         Assert.EndsWith("/quarimex_tra_txflifrm.aspx", L_s.Url.AbsolutePath);
         Assert.Equal("Necesitas Corregir?", L_s.Texto("lblmens").Trim());
         Assert.EndsWith("/quarimex_tra_txflifrm.aspx", L_s.Paso("lnkespe", L_malo).Url.AbsolutePath);
+
+        // A file name with an apostrophe is a value like any other.
+        Db.Filas("UPDATE renglon SET archi = $1 || archi WHERE archi = $2", "d'", L_bueno);
+        Assert.EndsWith("/quarimex_tra_fflienv_ir.aspx", L_s.Paso("lnkform", "d'" + L_bueno).Url.AbsolutePath);
     }
 
     [Fact]

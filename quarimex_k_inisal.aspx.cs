@@ -37,9 +37,9 @@ public partial class _quarimex_k_inisal : System.Web.UI.Page
             dataCommand.Parameters.AddWithValue("@p" + L_i, string.Format("{0}", e_valores[L_i]));
         }
         G_ConectaBD.Open();
-        SqlDataReader dataReader = dataCommand.ExecuteReader();
         try
         {
+            SqlDataReader dataReader = dataCommand.ExecuteReader();
             while (dataReader.Read())
             {
                 L_cusr = string.Format("{0}", dataReader[0]);

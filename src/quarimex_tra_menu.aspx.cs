@@ -107,9 +107,9 @@ public partial class _quarimex_tra_menu : System.Web.UI.Page
         X9_Parametros(dataCommand, e_valores);
         G_ConectaBD.Open();
 
-        SqlDataReader dataReader = dataCommand.ExecuteReader();
         try
         {
+            SqlDataReader dataReader = dataCommand.ExecuteReader();
             while (dataReader.Read())
             {
                 // Columns are joined with 'ç' and split again, so a value that contains 'ç' shifts
@@ -322,10 +322,10 @@ public partial class _quarimex_tra_menu : System.Web.UI.Page
         SqlCommand dataCommand = new SqlCommand(instruccionSQL, G_ConectaBD);
         X9_Parametros(dataCommand, e_valores);
         G_ConectaBD.Open();
-        SqlDataReader dataReader = dataCommand.ExecuteReader();
         
         try
         {
+            SqlDataReader dataReader = dataCommand.ExecuteReader();
             while (dataReader.Read())
             {
                 // Only the first column of the last row is kept; with no rows, G_String keeps its
@@ -353,10 +353,10 @@ public partial class _quarimex_tra_menu : System.Web.UI.Page
     {
         SqlCommand dataCommand = new SqlCommand(instruccionSQL, G_ConectaBD);
         G_ConectaBD.Open();
-        SqlDataReader dataReader = dataCommand.ExecuteReader();
 
         try
         {
+            SqlDataReader dataReader = dataCommand.ExecuteReader();
             while (dataReader.Read())
             {
                 // Exactly 18 columns are required; with fewer, the indexer throws, and that is not

@@ -62,9 +62,9 @@ public partial class _quarimex_tra_rep_ir : System.Web.UI.Page
         SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
         G_ConectaBD.Open();
 
-        SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
         try
         {
+            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_Columnas = String.Format("{0}ç{1}", SQLEjecutaQ[0],SQLEjecutaQ[1]);
@@ -76,6 +76,8 @@ public partial class _quarimex_tra_rep_ir : System.Web.UI.Page
         catch (SqlException ex)
         {
             G_err = String.Format("{0}", ex);
+            // The report says it stopped, so a partial report is not taken for a whole one.
+            X1_EscHtml(HttpUtility.HtmlEncode(ex.Message));
         }
         finally
         {

@@ -91,10 +91,10 @@ public partial class _quarimex_tra_txflienv : System.Web.UI.Page
          SqlCommand dataCommand = new SqlCommand(instruccionSQL, G_ConectaBD);
          X9_Parametros(dataCommand, e_valores);
          G_ConectaBD.Open();
-         SqlDataReader dataReader = dataCommand.ExecuteReader();
 
          try
          {
+             SqlDataReader dataReader = dataCommand.ExecuteReader();
              while (dataReader.Read())
              {
                  // Only the first column of the last row is kept.
@@ -111,10 +111,10 @@ public partial class _quarimex_tra_txflienv : System.Web.UI.Page
          SqlCommand dataCommand = new SqlCommand(instruccionSQL, G_ConectaBD);
          X9_Parametros(dataCommand, e_valores);
          G_ConectaBD.Open();
-         SqlDataReader dataReader = dataCommand.ExecuteReader();
 
          try
          {
+             SqlDataReader dataReader = dataCommand.ExecuteReader();
              while (dataReader.Read())
              {
                  G_Columnas = string.Format("{0}ç{1}ç{2}", dataReader[0], dataReader[1], dataReader[2]);

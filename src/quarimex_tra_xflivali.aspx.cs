@@ -57,8 +57,8 @@ public partial class _quarimex_tra_xflivali : System.Web.UI.Page
         SqlCommand M_leecmd = new SqlCommand(instruccionSQL, G_ConectaBD);
         for (Int32 i = 0; i < valores.Length; i++) { M_leecmd.Parameters.AddWithValue("@p" + i, valores[i] ?? DBNull.Value); }
         G_ConectaBD.Open();
-        SqlDataReader sdrdatos = M_leecmd.ExecuteReader();
-        try {while (sdrdatos.Read()) { 
+        try {SqlDataReader sdrdatos = M_leecmd.ExecuteReader();
+            while (sdrdatos.Read()) { 
             G_String = String.Format("{0}", sdrdatos[0]); }} 
         finally{ G_ConectaBD.Close(); }
     }  
@@ -72,8 +72,8 @@ public partial class _quarimex_tra_xflivali : System.Web.UI.Page
         SqlCommand M_leecmd = new SqlCommand(instruccionSQL, G_ConectaBD);
         for (Int32 i = 0; i < valores.Length; i++) { M_leecmd.Parameters.AddWithValue("@p" + i, valores[i] ?? DBNull.Value); }
         G_ConectaBD.Open();
-        SqlDataReader sdrdatos = M_leecmd.ExecuteReader();
-        try {while (sdrdatos.Read()) { 
+        try {SqlDataReader sdrdatos = M_leecmd.ExecuteReader();
+            while (sdrdatos.Read()) { 
 
             G_Columnas=String.Format("{0}ç{1}ç{2}",sdrdatos[0],sdrdatos[1],sdrdatos[2]);
             G_Col = (G_Columnas).Split('ç');

@@ -35,13 +35,13 @@ public class quarimex_tra_xprep : System.Web.UI.Page
         Session["SG_mens"] = G_String;
         Response.Redirect("quarimex_tra_xlisfrm.aspx");
     }
-    protected void A0_Exec(String instruccionSQL, params String[] valores) { SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); SqlDataReader myDataReader = myCommand.ExecuteReader(); try { while (myDataReader.Read()) { G_String = string.Format("{0}", myDataReader[0]); } } finally { G_ConectaBD.Close(); } }
+    protected void A0_Exec(String instruccionSQL, params String[] valores) { SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); X9_Parametros(myCommand, valores); G_ConectaBD.Open(); try { SqlDataReader myDataReader = myCommand.ExecuteReader(); while (myDataReader.Read()) { G_String = string.Format("{0}", myDataReader[0]); } } finally { G_ConectaBD.Close(); } }
     protected void A1_Exec2(String instruccionSQL)
     {
-        SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); G_ConectaBD.Open(); SqlDataReader myDataReader = myCommand.ExecuteReader();
+        SqlCommand myCommand = new SqlCommand(instruccionSQL, G_ConectaBD); G_ConectaBD.Open();
         // Expects at least three columns per row; the values are split on "ç", so a "ç" inside a
         // value shifts the later fields.
-        try { while (myDataReader.Read()) { G_Columnas = string.Format("{0}ç{1}ç{2}", myDataReader[0], myDataReader[1], myDataReader[2]); G_Col = G_Columnas.Split('ç'); LX_sta1 = G_Col[0]; LX_sta2 = G_Col[1]; LX_sta3 = G_Col[2]; } }
+        try { SqlDataReader myDataReader = myCommand.ExecuteReader(); while (myDataReader.Read()) { G_Columnas = string.Format("{0}ç{1}ç{2}", myDataReader[0], myDataReader[1], myDataReader[2]); G_Col = G_Columnas.Split('ç'); LX_sta1 = G_Col[0]; LX_sta2 = G_Col[1]; LX_sta3 = G_Col[2]; } }
         finally { G_ConectaBD.Close(); }
     }
     protected void X9_Parametros(SqlCommand myCommand, String[] valores) { for (Int32 i = 0; i < valores.Length; i++) { myCommand.Parameters.AddWithValue("@p" + i, valores[i] ?? ""); } }

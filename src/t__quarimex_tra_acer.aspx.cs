@@ -36,9 +36,9 @@ public partial class t__quarimex_tra_acer: System.Web.UI.Page
     {
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         G_ConectaBD.Open();
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
 	    try{	
             while (myReader1.Read())
             {

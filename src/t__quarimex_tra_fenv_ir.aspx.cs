@@ -114,9 +114,9 @@ protected void Page_Load(object sender, EventArgs e)
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         sqlCommand1.Parameters.AddRange(parametros);
         G_ConectaBD.Open();
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
 	    try {
             while (myReader1.Read())
             {
@@ -127,6 +127,8 @@ protected void Page_Load(object sender, EventArgs e)
 	    }
 	    catch ( SqlException e ){
    	        G_err = string.Format("{0}",e);
+   	        // The error becomes the text, so the label shows it.
+   	        G_String = e.Message;
             }
         }
         finally
@@ -197,9 +199,9 @@ protected void Page_Load(object sender, EventArgs e)
         System.Data.SqlClient.SqlCommand cmdFormatos = new System.Data.SqlClient.SqlCommand(instruccionSQL,G_ConectaBD);
         cmdFormatos.Parameters.AddRange(parametros);
            G_ConectaBD.Open();
-           System.Data.SqlClient.SqlDataReader SQLReader = cmdFormatos.ExecuteReader();
         try 
         { 
+            System.Data.SqlClient.SqlDataReader SQLReader = cmdFormatos.ExecuteReader();
             while (SQLReader.Read()) 
             { 
                 System.Web.UI.WebControls.ListItem t_calor = new System.Web.UI.WebControls.ListItem(); 

@@ -58,9 +58,9 @@ phofor.Controls.Add(Texto);
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         sqlCommand1.Parameters.AddRange(parametros);
         G_ConectaBD.Open();
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
 	    try {
             while (myReader1.Read())
             {
@@ -74,6 +74,8 @@ phofor.Controls.Add(Texto);
 	    }
 	    catch ( SqlException e ){
     	G_err = string.Format("{0}",e);
+		// The report says it stopped, so a partial report is not taken for a whole one.
+		X1_EscHtml(HttpUtility.HtmlEncode(e.Message));
             }
         }
         finally

@@ -58,9 +58,9 @@ protected void Page_Load(object sender, EventArgs e)
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         sqlCommand1.Parameters.AddRange(parametros);
         G_ConectaBD.Open();
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
             while (myReader1.Read())
             {
                 G_String = string.Format("{0}", myReader1[0]);
@@ -76,9 +76,9 @@ protected void Page_Load(object sender, EventArgs e)
     {
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         G_ConectaBD.Open();
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
             while (myReader1.Read())
             {
                 G_Columnas = string.Format("{0}ç{1}ç{2}", myReader1[0], myReader1[1], myReader1[2]);

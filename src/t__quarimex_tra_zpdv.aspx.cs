@@ -58,9 +58,9 @@ public partial class t__quarimex_tra_zpdv : System.Web.UI.Page
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         sqlCommand1.Parameters.AddRange(parametros);
         G_ConectaBD.Open();
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
             while (myReader1.Read())
             {
                 G_String = string.Format("{0}", myReader1[0]);
@@ -77,9 +77,9 @@ public partial class t__quarimex_tra_zpdv : System.Web.UI.Page
         SqlCommand sqlCommand1 = new SqlCommand(instruccionSQL, G_ConectaBD);
         sqlCommand1.Parameters.AddRange(parametros);
         G_ConectaBD.Open();
-        SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
         try
         {
+            SqlDataReader myReader1 = sqlCommand1.ExecuteReader();
             while (myReader1.Read())
             {
                 G_Columnas = string.Format("{0}ç{1}ç{2}", myReader1[0], myReader1[1], myReader1[2]);

@@ -157,9 +157,8 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
         SqlCommand M_leecmd = new SqlCommand(instruccionSQL, G_ConectaBD);
         for (Int32 i = 0; i < valores.Length; i++) { M_leecmd.Parameters.AddWithValue("@p" + i, valores[i] ?? DBNull.Value); }
         G_ConectaBD.Open();
-        SqlDataReader sdrdatos = M_leecmd.ExecuteReader(); 
 
-        try   { 
+        try   { SqlDataReader sdrdatos = M_leecmd.ExecuteReader(); 
         while (sdrdatos.Read()) { ListItem item = new ListItem();                                   
 
             // Joining on 'ç' and splitting again means a 'ç' inside the code would shift the text
@@ -170,23 +169,23 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
             item.Text  = G_Col[1]; 
             liscata.Items.Add(item);
         } }
+        // The error goes to the title, which the paging handlers do not overwrite.
         catch (SqlException )
-        { lbltem.Text = "Error: en el reconocedor"; } 
+        { lbltit.Text = "Error: en el reconocedor"; } 
         finally { G_ConectaBD.Close(); } 
     }
 
     /// <summary>
     /// Keeps the last row's first column as the page count, X_maxp. With no rows, X_maxp keeps its
-    /// earlier value.
+    /// earlier value; on an error it is one page, and the title shows the error.
     /// </summary>
     protected void X0_CataMax(String instruccionSQL, params Object[] valores)
     {  
         SqlCommand M_leecmd = new SqlCommand(instruccionSQL, G_ConectaBD);
         for (Int32 i = 0; i < valores.Length; i++) { M_leecmd.Parameters.AddWithValue("@p" + i, valores[i] ?? DBNull.Value); }
         G_ConectaBD.Open(); 
-        SqlDataReader sdrdatos = M_leecmd.ExecuteReader(); 
 
-        try   { 
+        try   { SqlDataReader sdrdatos = M_leecmd.ExecuteReader(); 
         while (sdrdatos.Read())   {           
             
             G_Columnas=String.Format("{0}ç",sdrdatos[0]);                                   
@@ -194,7 +193,7 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
             X_maxp=G_Col[0];      
         } }                   
         catch (SqlException)
-        { lbltem.Text = "Error: en la lectura";         } 
+        { lbltit.Text = "Error: en la lectura"; X_maxp = "1"; } 
         finally { G_ConectaBD.Close();                  } 
     }
 
@@ -206,9 +205,8 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
         SqlCommand M_leecmd = new SqlCommand(instruccionSQL, G_ConectaBD);
         for (Int32 i = 0; i < valores.Length; i++) { M_leecmd.Parameters.AddWithValue("@p" + i, valores[i] ?? DBNull.Value); }
         G_ConectaBD.Open();
-        SqlDataReader sdrdatos = M_leecmd.ExecuteReader(); 
 
-        try   { 
+        try   { SqlDataReader sdrdatos = M_leecmd.ExecuteReader(); 
         while (sdrdatos.Read()) {  
         
             G_Columnas=String.Format("{0}ç",sdrdatos[0]);

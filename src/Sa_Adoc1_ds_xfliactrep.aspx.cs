@@ -49,8 +49,8 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
     public string LX_body = "";
     private String L_codigo;
 
-    private Sys_FontSize F_FontSize = new Sys_FontSize();
-    private Sys_BorderStyle F_BorderStyle = new Sys_BorderStyle();
+    private FontSize F_FontSize = new FontSize();
+    private BorderStyle F_BorderStyle = new BorderStyle();
 
     private String LX_registro = "";
     private String LX_vecbot = "";

@@ -37,8 +37,8 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
     private decimal LX_pag;
     private decimal LX_rxp;
     private decimal LX_nren;
-    private Sys_FontSize F_FontSize = new Sys_FontSize();
-    private Sys_BorderStyle F_BorderStyle = new Sys_BorderStyle();
+    private FontSize F_FontSize = new FontSize();
+    private BorderStyle F_BorderStyle = new BorderStyle();
     private string LX_registro = "";
     private string LX_vecbot = "";
     private string LX_segi;

@@ -164,8 +164,8 @@ public class quarimex_tra_xlsfenv : System.Web.UI.Page
     }
     protected void X9_Parametros(SqlCommand myCommand, String[] valores) { for (Int32 i = 0; i < valores.Length; i++) { myCommand.Parameters.AddWithValue("@p" + i, valores[i] ?? ""); } }
     public String LX_body = "";
-    Sys_FontSize F_FontSize = new Sys_FontSize();
-    Sys_BorderStyle F_BorderStyle = new Sys_BorderStyle();
+    FontSize F_FontSize = new FontSize();
+    BorderStyle F_BorderStyle = new BorderStyle();
     string LX_registro = ""; String LX_vecbot = "";
     String G_Renglones, G_Columnas, G_String;
     String LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope, LX_archi, LX_sta1, LX_sta2, LX_sta3, LX_nomt, LX_nomo, L_codigo;

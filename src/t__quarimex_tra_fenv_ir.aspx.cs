@@ -31,8 +31,8 @@ public partial class t__quarimex_tra_fenv_ir : System.Web.UI.Page
 
       private string L_codigo;
       private decimal  LX_pag, LX_rxp, LX_nren;
-      Sys_FontSize F_FontSize= new Sys_FontSize();
-      Sys_BorderStyle F_BorderStyle= new Sys_BorderStyle();
+      FontSize F_FontSize= new FontSize();
+      BorderStyle F_BorderStyle= new BorderStyle();
       private string LX_registro="";
       private string LX_vecbot="";
 

@@ -173,9 +173,7 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
     protected void lnkelim_Click(object sender, EventArgs e)
     {
         string MiScript;
-        int LX_nva;
-        LX_nva = lstseg.SelectedValue.Length;
-        if (LX_nva.Equals(0))
+        if (lstseg.SelectedValue.Length.Equals(0))
         {
             MiScript = "alert('Necesitas Seleccionar algun Formato?');";
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "MiScript", MiScript, true);

@@ -34,9 +34,8 @@ public partial class _quarimex_tra_txflienv : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         LX_segi = string.Format("{0}", Session["SG_segi"]);
-        int Lcar = LX_segi.Length;
         // An empty tracking flag defaults to "N".
-        if (Lcar == 0) { LX_segi = "N"; }
+        if (LX_segi.Length == 0) { LX_segi = "N"; }
 
         LX_nusr = string.Format("{0}", Session["SG_nusr"]);
         LX_nmod = string.Format("{0}", Session["SG_nmod"]);

@@ -52,11 +52,9 @@ public partial class _quarimex_tra_upload : System.Web.UI.Page
         // Only pictures are kept in the served folder; a file of another type is refused.
         if (Array.IndexOf(new String[] { ".gif", ".jpg", ".jpeg", ".png", ".bmp" }, System.IO.Path.GetExtension(fup_logo.FileName).ToLower()) < 0) { return; }
         txtgraf.Text = fup_logo.FileName;
-        FileUpload fup_ctrl = (FileUpload)FindControl("fup_logo");
-
-        if (fup_ctrl != null && fup_ctrl.HasFile)
+        if (fup_logo.HasFile)
         {
-            fup_ctrl.SaveAs(Server.MapPath("~") + @"\Graficos\" + System.IO.Path.GetFileName(fup_ctrl.PostedFile.FileName));
+            fup_logo.SaveAs(Server.MapPath("~") + @"\Graficos\" + System.IO.Path.GetFileName(fup_logo.PostedFile.FileName));
         }
         ViewState["SG_graf"] = "../Graficos/" + txtgraf.Text;
     }

@@ -76,7 +76,7 @@ public partial class _quarimex_tra_xflivali : System.Web.UI.Page
             while (sdrdatos.Read()) { 
 
             G_Columnas=String.Format("{0}ç{1}ç{2}",sdrdatos[0],sdrdatos[1],sdrdatos[2]);
-            G_Col = (G_Columnas).Split('ç');
+            G_Col = G_Columnas.Split('ç');
             LX_sta1=G_Col[0];   LX_sta2=G_Col[1];   LX_sta3=G_Col[2];                                
         }} 
         finally{ G_ConectaBD.Close(); }

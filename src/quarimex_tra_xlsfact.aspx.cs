@@ -18,9 +18,8 @@ public class quarimex_tra_xlsact : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         LX_segi = string.Format("{0}", Session["SG_segi"]);
-        Int32 L_long = LX_segi.Length;
         // An empty session value defaults to "N" before it is passed to the posting procedure.
-        if (L_long.Equals(0)) { LX_segi = "N"; }
+        if (LX_segi.Length.Equals(0)) { LX_segi = "N"; }
 
         LX_nusr = string.Format("{0}", Session["SG_nusr"]);
         LX_nmod = string.Format("{0}", Session["SG_nmod"]);

@@ -67,10 +67,10 @@ public class quarimex_tra_xlsfenv : System.Web.UI.Page
         LX_sta2 = string.Format("{0}", Session["SG_sta2"]);
         LX_sta3 = string.Format("{0}", Session["SG_sta3"]);
 
-        lnkmenu.Text = ("<img src=\"../$di/$def/$bot/Boton-Menu.png\"  border=\"0\" onmouseover='src=\"../$di/$def/$bot/Boton-Menu-over.png\"' onmouseout='src=\"../$di/$def/$bot/Boton-Menu.png\"'/>");
-        lnkregr.Text = ("<img src=\"../$di/$def/$bot/Boton-Atras.png\"  border=\"0\" onmouseover='src=\"../$di/$def/$bot/Boton-Atras-over.png\"' onmouseout='src=\"../$di/$def/$bot/Boton-Atras.png\"'/>");
-        lnkacce.Text = ("<img src=\"../$im/XC_accesar.gif\"  border=\"0\" onmouseover='src=\"../$im/XC_accesar3.gif\"' onmouseout='src=\"../$im/XC_accesar.gif\"'/>");
-        lnkelim.Text = ("<img src=\"../$di/$def/$bot/Boton-Eliminar.png\"  border=\"0\" onmouseover='src=\"../$di/$def/$bot/Boton-Eliminar-over.png\"' onmouseout='src=\"../$di/$def/$bot/Boton-Eliminar.png\"'/>");
+        lnkmenu.Text = "<img src=\"../$di/$def/$bot/Boton-Menu.png\"  border=\"0\" onmouseover='src=\"../$di/$def/$bot/Boton-Menu-over.png\"' onmouseout='src=\"../$di/$def/$bot/Boton-Menu.png\"'/>";
+        lnkregr.Text = "<img src=\"../$di/$def/$bot/Boton-Atras.png\"  border=\"0\" onmouseover='src=\"../$di/$def/$bot/Boton-Atras-over.png\"' onmouseout='src=\"../$di/$def/$bot/Boton-Atras.png\"'/>";
+        lnkacce.Text = "<img src=\"../$im/XC_accesar.gif\"  border=\"0\" onmouseover='src=\"../$im/XC_accesar3.gif\"' onmouseout='src=\"../$im/XC_accesar.gif\"'/>";
+        lnkelim.Text = "<img src=\"../$di/$def/$bot/Boton-Eliminar.png\"  border=\"0\" onmouseover='src=\"../$di/$def/$bot/Boton-Eliminar-over.png\"' onmouseout='src=\"../$di/$def/$bot/Boton-Eliminar.png\"'/>";
 
         lbltran.Text = "Transaccion: " + string.Format("{0}", Session["SG_nomt"]);
         lbloper.Text = "(Operacion: " + string.Format("{0}", Session["SG_nomo"]) + ")";
@@ -134,8 +134,7 @@ public class quarimex_tra_xlsfenv : System.Web.UI.Page
     }
     protected void lnkelim_Click(object sender, EventArgs e)
     {
-        Int32 L_long = lstseg.SelectedValue.Length;
-        if (L_long.Equals(0)) { String script = "alert('Necesitas Seleccionar algun Formato?');"; Page.ClientScript.RegisterStartupScript(this.GetType(), "MiScript", script, true); return; }
+        if (lstseg.SelectedValue.Length.Equals(0)) { String script = "alert('Necesitas Seleccionar algun Formato?');"; Page.ClientScript.RegisterStartupScript(this.GetType(), "MiScript", script, true); return; }
         // After deleting, the format list is reloaded so the removed entry disappears from the
         // list box.
         W3_SQLString("quarimex$2013..dt_t$_t$lelirep @p0,@p1,@p2,@p3,@p4,@p5,@p6", LX_nusr, LX_nmod, LX_ntra, LX_ntop, LX_nope + "|" + LX_archi, lstseg.SelectedValue, G_Clave); lblemp.Text = G_String;

@@ -22,7 +22,7 @@ public partial class t__quarimex_tra_rep : System.Web.UI.Page
 
 protected void Page_Load(object sender, EventArgs e)   {
 
-    LX_nfor = (string)(Request.QueryString["t_nfor"] ?? "");
+    LX_nfor = Request.QueryString["t_nfor"] ?? "";
     // A missing t_nfor becomes "N", so the procedure always gets a value.
     if(LX_nfor.Length.Equals(0)){         LX_nfor="N";          }
 

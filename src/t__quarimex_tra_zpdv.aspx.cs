@@ -29,9 +29,9 @@ public partial class t__quarimex_tra_zpdv : System.Web.UI.Page
 
 	// With no e_cbar or e_cant, the fallbacks "ABCXYZ1234" and quantity "1" are sent to the
 	// insert.
-	LX_cbar = (string)(Request.QueryString["e_cbar"] ?? "");
+	LX_cbar = Request.QueryString["e_cbar"] ?? "";
     	if(LX_cbar.Length.Equals(0)){         LX_cbar="ABCXYZ1234";          } 
-	LX_cant = (string)(Request.QueryString["e_cant"] ?? "");
+	LX_cant = Request.QueryString["e_cant"] ?? "";
     	if(LX_cant.Length.Equals(0)){         LX_cant="1";          } 
 //**********
       A0_Exec("quarimex$2013..dt_t$_t$ipdv @nusr,@nmod,@ntra,@ntop,@nope,@cbar,@cant,"+G_Clave, new SqlParameter("@nusr", LX_nusr), new SqlParameter("@nmod", LX_nmod), new SqlParameter("@ntra", LX_ntra), new SqlParameter("@ntop", LX_ntop), new SqlParameter("@nope", LX_nope+"|"+LX_archi), new SqlParameter("@cbar", LX_cbar), new SqlParameter("@cant", LX_cant));   

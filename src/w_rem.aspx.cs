@@ -38,19 +38,19 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
         e_napl = String.Format("{0}", Request.QueryString["e_napl"]);
         // An absent query value formats to an empty string, so each parameter gets a default: "X"
         // for the target field, "0" for the others.
-        Int32 c       = e_napl.Length;   if (c.Equals(0)){e_napl="X";}  
+        if (e_napl.Length.Equals(0)){e_napl="X";}  
 
         L_ncat  = String.Format("{0}", Request.QueryString["e_ncat"]);        
-        Int32 d = L_ncat.Length;   if (d.Equals(0)){L_ncat="0";} 
+        if (L_ncat.Length.Equals(0)){L_ncat="0";} 
 
         L_xcont = String.Format("{0}", Request.QueryString["e_xcont"]);
-        Int32 f = L_xcont.Length;   if (f.Equals(0)){L_xcont="0";}
+        if (L_xcont.Length.Equals(0)){L_xcont="0";}
         
         L_xnam = String.Format("{0}", Request.QueryString["e_xnam"]);
-        Int32 g = L_xnam.Length;   if (g.Equals(0)){L_xnam="0";}
+        if (L_xnam.Length.Equals(0)){L_xnam="0";}
 
         L_xval = String.Format("{0}", Request.QueryString["e_xval"]);
-        Int32 z = L_xval.Length;   if (z.Equals(0)){L_xval="0";}
+        if (L_xval.Length.Equals(0)){L_xval="0";}
        
         // The name lookup runs on every request, postbacks included, because the title and the
         // script below are rebuilt each time.
@@ -110,7 +110,7 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
     {
         // Back one page. For example, with SV_npag 3 the list shows page 2, and from page 1 it
         // stays at 1.
-        X_npag = String.Format("{0}", ViewState["SV_npag"]); N_npag = (Convert.ToInt32(X_npag) - 1);
+        X_npag = String.Format("{0}", ViewState["SV_npag"]); N_npag = Convert.ToInt32(X_npag) - 1;
         
         if(N_npag<1){ViewState["SV_npag"]=1;}
         else{ ViewState["SV_npag"] = Convert.ToInt32(X_npag) - 1;}
@@ -164,7 +164,7 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
             // Joining on 'ç' and splitting again means a 'ç' inside the code would shift the text
             // into the wrong slot.
             G_Columnas=String.Format("{0}ç{1}",sdrdatos[0],sdrdatos[1]); 
-            G_Col = (G_Columnas).Split('ç');
+            G_Col = G_Columnas.Split('ç');
             item.Value = G_Col[0];
             item.Text  = G_Col[1]; 
             liscata.Items.Add(item);
@@ -189,7 +189,7 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
         while (sdrdatos.Read())   {           
             
             G_Columnas=String.Format("{0}ç",sdrdatos[0]);                                   
-            G_Col = (G_Columnas).Split('ç');
+            G_Col = G_Columnas.Split('ç');
             X_maxp=G_Col[0];      
         } }                   
         catch (SqlException)
@@ -210,7 +210,7 @@ public partial class _quarimex_tra_grf : System.Web.UI.Page
         while (sdrdatos.Read()) {  
         
             G_Columnas=String.Format("{0}ç",sdrdatos[0]);
-            G_Col = (G_Columnas).Split('ç');
+            G_Col = G_Columnas.Split('ç');
             G_nombre=G_Col[0];  
         } }
         catch (SqlException)

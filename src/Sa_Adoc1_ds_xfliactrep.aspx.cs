@@ -118,12 +118,12 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
     protected void W3_SQLString(string instruccionSQL, params String[] valores)
     {
 
-        SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
-        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
+        SqlCommand SQL_comando = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_comando.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
+            SqlDataReader SQLEjecutaQ = SQL_comando.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_Columnas = String.Format("{0}ç", SQLEjecutaQ[0]);
@@ -192,13 +192,13 @@ public partial class _quarimex_tra_xfliactrep : System.Web.UI.Page
     {
         lstseg.Items.Clear();
 
-        SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
-        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
+        SqlCommand SQL_comando = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_comando.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
         
         try
         {
-            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
+            SqlDataReader SQLEjecutaQ = SQL_comando.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 ListItem LST_a = new ListItem();

@@ -50,7 +50,7 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
     protected void A1_Principio()
     {
         // An empty or missing session value defaults to "N".
-        LX_segi = string.Format("{0}", Session["SG_segi"]); if (LX_segi.Length.Equals(0)) { LX_segi = "N"; };
+        LX_segi = string.Format("{0}", Session["SG_segi"]); if (LX_segi.Length.Equals(0)) { LX_segi = "N"; }
         LX_nusr = string.Format("{0}", Session["SG_nusr"]);
         LX_nmod = string.Format("{0}", Session["SG_nmod"]);
         LX_ntra = string.Format("{0}", Session["SG_ntra"]);
@@ -104,10 +104,10 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader reader_Group1 = cmd.ExecuteReader();
-            while (reader_Group1.Read())
+            SqlDataReader reader = cmd.ExecuteReader();
+            while (reader.Read())
             {
-                G_Columnas = string.Format("{0}ç", reader_Group1[0]);
+                G_Columnas = string.Format("{0}ç", reader[0]);
                 G_Col = G_Columnas.Split('ç');
                 G_String = G_Col[0];
             }
@@ -184,11 +184,11 @@ public partial class t__quarimex_tra_fflienv_ir : System.Web.UI.Page
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader reader_Group1 = cmd.ExecuteReader();
-            while (reader_Group1.Read())
+            SqlDataReader reader = cmd.ExecuteReader();
+            while (reader.Read())
             {
                 ListItem item = new ListItem();
-                G_Columnas = string.Format("{0}ç{1}ç{2}ç{3}", reader_Group1[0], reader_Group1[1], reader_Group1[2], reader_Group1[3]);
+                G_Columnas = string.Format("{0}ç{1}ç{2}ç{3}", reader[0], reader[1], reader[2], reader[3]);
                 G_Col = G_Columnas.Split('ç');
                 item.Value = G_Col[0];
                 // A double separator sits before the fourth column. It is the pattern the

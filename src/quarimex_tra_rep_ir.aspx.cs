@@ -59,12 +59,12 @@ public partial class _quarimex_tra_rep_ir : System.Web.UI.Page
 
      protected void A0_Exec(string instruccionSQL)
     {
-        SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
+        SqlCommand SQL_comando = new SqlCommand(instruccionSQL, G_ConectaBD);
         G_ConectaBD.Open();
 
         try
         {
-            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
+            SqlDataReader SQLEjecutaQ = SQL_comando.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_Columnas = String.Format("{0}ç{1}", SQLEjecutaQ[0],SQLEjecutaQ[1]);

@@ -77,12 +77,12 @@ public partial class _quarimex_tra_tfflienv_i : System.Web.UI.Page
 
     protected void A0_Exec(string instruccionSQL, params String[] valores)
     {
-        SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
-        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
+        SqlCommand SQL_comando = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_comando.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
+            SqlDataReader SQLEjecutaQ = SQL_comando.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_String = String.Format("{0}", SQLEjecutaQ[0]);
@@ -97,12 +97,12 @@ public partial class _quarimex_tra_tfflienv_i : System.Web.UI.Page
 
     protected void K0_Exec(string instruccionSQL, params String[] valores)
     {
-        SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
-        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
+        SqlCommand SQL_comando = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_comando.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
+            SqlDataReader SQLEjecutaQ = SQL_comando.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_Columnas = String.Format("{0}ç{1}ç{2}", SQLEjecutaQ[0], SQLEjecutaQ[1], SQLEjecutaQ[2]);

@@ -30,7 +30,7 @@ public partial class t__quarimex_tra_xact : System.Web.UI.Page
     {
         // An empty or missing session value defaults to "N". It is passed to the update step as a
         // parameter, as every value is.
-        LX_segi = string.Format("{0}", Session["SG_segi"]); if (LX_segi.Length.Equals(0)) { LX_segi = "N"; };
+        LX_segi = string.Format("{0}", Session["SG_segi"]); if (LX_segi.Length.Equals(0)) { LX_segi = "N"; }
         LX_nusr = string.Format("{0}", Session["SG_nusr"]);
         LX_nmod = string.Format("{0}", Session["SG_nmod"]);
         LX_ntra = string.Format("{0}", Session["SG_ntra"]);
@@ -64,10 +64,10 @@ public partial class t__quarimex_tra_xact : System.Web.UI.Page
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader reader_Group1 = cmd.ExecuteReader();
-            while (reader_Group1.Read())
+            SqlDataReader reader = cmd.ExecuteReader();
+            while (reader.Read())
             {
-                G_String = string.Format("{0}", reader_Group1[0]);
+                G_String = string.Format("{0}", reader[0]);
             }
         }
         finally
@@ -84,10 +84,10 @@ public partial class t__quarimex_tra_xact : System.Web.UI.Page
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader reader_Group1 = cmd.ExecuteReader();
-            while (reader_Group1.Read())
+            SqlDataReader reader = cmd.ExecuteReader();
+            while (reader.Read())
             {
-                G_Columnas = string.Format("{0}ç{1}ç{2}", reader_Group1[0], reader_Group1[1], reader_Group1[2]);
+                G_Columnas = string.Format("{0}ç{1}ç{2}", reader[0], reader[1], reader[2]);
                 G_Col = G_Columnas.Split('ç');
                 LX_sta1 = G_Col[0];
                 LX_sta2 = G_Col[1];

@@ -31,7 +31,7 @@ public partial class t__quarimex_tra_xlsprep : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        LX_nusr = string.Format("{0}", Session["SG_nusr"]); ;
+        LX_nusr = string.Format("{0}", Session["SG_nusr"]);
         LX_nmod = string.Format("{0}", Session["SG_nmod"]);
         LX_ntra = string.Format("{0}", Session["SG_ntra"]);
         LX_ntop = string.Format("{0}", Session["SG_ntop"]);
@@ -63,10 +63,10 @@ public partial class t__quarimex_tra_xlsprep : System.Web.UI.Page
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader reader_Group1 = cmd.ExecuteReader();
-            while (reader_Group1.Read())
+            SqlDataReader reader = cmd.ExecuteReader();
+            while (reader.Read())
             {
-                G_String = string.Format("{0}", reader_Group1[0]);
+                G_String = string.Format("{0}", reader[0]);
             }
         }
         finally

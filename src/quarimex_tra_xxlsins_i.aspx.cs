@@ -72,12 +72,12 @@ public partial class _quarimex_tra_xxlsins_i : System.Web.UI.Page
     protected void A0_Exec(string instruccionSQL, params String[] valores)
     {
 
-        SqlCommand SQL_add = new SqlCommand(instruccionSQL, G_ConectaBD);
-        for (Int32 i = 0; i < valores.Length; i++) { SQL_add.Parameters.AddWithValue("@p" + i, valores[i]); }
+        SqlCommand SQL_comando = new SqlCommand(instruccionSQL, G_ConectaBD);
+        for (Int32 i = 0; i < valores.Length; i++) { SQL_comando.Parameters.AddWithValue("@p" + i, valores[i]); }
         G_ConectaBD.Open();
         try
         {
-            SqlDataReader SQLEjecutaQ = SQL_add.ExecuteReader();
+            SqlDataReader SQLEjecutaQ = SQL_comando.ExecuteReader();
             while (SQLEjecutaQ.Read())
             {
                 G_String = String.Format("{0}", SQLEjecutaQ[0]);

@@ -55,7 +55,7 @@ public partial class t__quarimex_tra_acer: System.Web.UI.Page
         }
     }
     //----------------------------------------------------------------
-    // Propriedadades de la pagina
+    // Propiedades de la pagina
     protected System.Web.Profile.DefaultProfile Profile
     {
         get

@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 
 using System.Net.Mail;
 using System.Data.SqlClient;
-using System.Data;
 
 public partial class t__quarimex_tra_fenv_ir : System.Web.UI.Page
 {
@@ -204,12 +203,12 @@ protected void Page_Load(object sender, EventArgs e)
             System.Data.SqlClient.SqlDataReader SQLReader = cmdFormatos.ExecuteReader();
             while (SQLReader.Read()) 
             { 
-                System.Web.UI.WebControls.ListItem t_calor = new System.Web.UI.WebControls.ListItem(); 
+                System.Web.UI.WebControls.ListItem item = new System.Web.UI.WebControls.ListItem(); 
                 G_Columnas = string.Format("{0}ç{1}ç{2}ç{3}", SQLReader[0], SQLReader[1], SQLReader[2], SQLReader[3]);
                 G_Col=G_Columnas.Split('ç');
-                t_calor.Value = G_Col[0];
-                t_calor.Text = G_Col[0]+" · "+G_Col[1]+" · "+G_Col[2]+" · · "+G_Col[3]; 
-                lstseg.Items.Add(t_calor); 
+                item.Value = G_Col[0];
+                item.Text = G_Col[0]+" · "+G_Col[1]+" · "+G_Col[2]+" · · "+G_Col[3]; 
+                lstseg.Items.Add(item); 
             } 
         } 
         finally 
@@ -222,7 +221,7 @@ protected void Page_Load(object sender, EventArgs e)
     //----------------------------------------------------------------
 
     //----------------------------------------------------------------
-    // Propriedadades de la pagina
+    // Propiedades de la pagina
 
     protected System.Web.Profile.DefaultProfile Profile
     {

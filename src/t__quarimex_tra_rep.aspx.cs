@@ -84,7 +84,7 @@ phofor.Controls.Add(Texto);
         }
     }
     //----------------------------------------------------------------
-    // Propriedadades de la pagina
+    // Propiedades de la pagina
     protected System.Web.Profile.DefaultProfile Profile
     {
         get

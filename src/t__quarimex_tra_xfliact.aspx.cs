@@ -95,7 +95,7 @@ protected void Page_Load(object sender, EventArgs e)
         }
     }
     //----------------------------------------------------------------
-    // Propriedadades de la pagina
+    // Propiedades de la pagina
 
     protected System.Web.Profile.DefaultProfile Profile
     {

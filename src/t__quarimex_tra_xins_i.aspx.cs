@@ -74,7 +74,7 @@ public partial class t__quarimex_tra_xins_i: System.Web.UI.Page
         }
     }
     //----------------------------------------------------------------
-    // Propriedadades de la pagina
+    // Propiedades de la pagina
 
     protected System.Web.Profile.DefaultProfile Profile
     {

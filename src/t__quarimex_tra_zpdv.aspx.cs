@@ -95,7 +95,7 @@ public partial class t__quarimex_tra_zpdv : System.Web.UI.Page
         }
     }
 //----------------------------------------------------------------
-    // Propriedadades de la pagina
+    // Propiedades de la pagina
 
     protected System.Web.Profile.DefaultProfile Profile
     {
